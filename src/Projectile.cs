@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no members, so attaching it has no effect.
+/// </summary>
+public class Projectile : MonoBehaviour
+{
+}
