@@ -359,7 +359,6 @@ namespace UnityEngine
         }
         public bool CompareTag(string tag) => this.tag == tag;
         public static GameObject FindGameObjectWithTag(string tag) => Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         public void SendMessage(string methodName)
         {
             bool received = false;
@@ -397,7 +396,6 @@ namespace UnityEngine
             p?.children.Add(this);
             if (worldPositionStays) { position = pos; rotation = rot; }
         }
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         Vector3 lossyScale => parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
         public Vector3 position
@@ -411,7 +409,6 @@ namespace UnityEngine
             set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         internal Vector3 Scaled(Vector3 v) => Vector3.Scale(lossyScale, v);
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Scaled(p);
         public Vector3 InverseTransformPoint(Vector3 p)

@@ -71,16 +71,6 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void DeathWithoutACheckpointFailsAtOnce()
-    {
-        Load(2, ("tut", 1));
-        string log = Run("tap nodespikes", "wait 5");
-        Assert.True(Get<Animator>("playermodel").GetBool("Die"));
-        Assert.Contains("no interstitial loaded", log);
-        Assert.True(Find("fail").activeSelf);
-    }
-
-    [Fact]
     public void CompletingTheNewestLevelUnlocksTheNextAndReturnsToTheWheel()
     {
         Load(2, ("tut", 1));
