@@ -465,8 +465,8 @@ namespace UnityEngine
         internal bool awoken, live, started;
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.Run(this, routine);
         public void StopCoroutine(IEnumerator routine) => Engine.Stop(r => r.body == routine);
-        // Stops only coroutines started by that name; this engine starts none by name.
-        public void StopCoroutine(string methodName) => Engine.Stop(r => r.owner == this && r.name == methodName);
+        // Stops only coroutines started by that name, and none is: StartCoroutine here takes no name.
+        public void StopCoroutine(string methodName) { }
     }
 
     public class Collider : Component
@@ -617,7 +617,7 @@ namespace UnityEngine
         public static bool ended;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-        internal class Routine { public MonoBehaviour owner; public IEnumerator body; public string name; public double until; public bool real, dead; public int frame; }
+        internal class Routine { public MonoBehaviour owner; public IEnumerator body; public double until; public bool real, dead; public int frame; }
         static readonly List<Routine> routines = new List<Routine>();
         static readonly List<(Object obj, double at)> doomed = new List<(Object, double)>();
         static HashSet<(BoxCollider, BoxCollider)> pairs = new HashSet<(BoxCollider, BoxCollider)>();
@@ -716,7 +716,7 @@ namespace UnityEngine
         internal static bool Send(MonoBehaviour b, string name, object arg = null)
         {
             MethodInfo m = Method(b.GetType(), name);
-            if (m == null || m.DeclaringType == typeof(MonoBehaviour) || m.DeclaringType == typeof(object)) return false;
+            if (m == null) return false;
             object[] args = m.GetParameters().Select((p, i) => i == 0 && arg != null ? arg
                 : p.HasDefaultValue && p.DefaultValue != null ? p.DefaultValue
                 : p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null).ToArray();
@@ -806,11 +806,8 @@ namespace UnityEngine
 
         internal static GameObject Clone(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
-            bool was = building;
-            building = true;
             var copy = new GameObject(source.name + (parent == null ? "(Clone)" : "")) { tag = source.tag, layer = source.layer };
             copy.SetActive(source.activeSelf);
-            building = was;
             map[source] = copy;
             map[source.transform] = copy.transform;
             copy.transform.SetParent(parent, false);
