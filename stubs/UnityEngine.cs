@@ -834,7 +834,7 @@ namespace UnityEngine
                     if (f.GetValue(o) is Object v && map.TryGetValue(v, out Object m)) f.SetValue(o, m);
         }
 
-        internal static IEnumerable<BoxCollider> Colliders() =>
+        internal static List<BoxCollider> Colliders() =>
             objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<BoxCollider>()).Where(c => c.enabled).ToList();
 
         static void Message(GameObject g, string name, object arg)
@@ -848,7 +848,7 @@ namespace UnityEngine
         static void PhysicsStep()
         {
             var touching = new HashSet<(BoxCollider, BoxCollider)>();
-            List<BoxCollider> all = Colliders().ToList();
+            List<BoxCollider> all = Colliders();
             foreach (Rigidbody body in objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody>()).Where(r => r != null && !r.isKinematic).ToList())
             {
                 if (body.useGravity) body.velocity.y -= 9.81f * Time.deltaTime;
@@ -863,6 +863,7 @@ namespace UnityEngine
                     body.velocity = Vector3.zero;
                 }
             }
+            // Colliders come in object order, so each pair is already in Key's order.
             var now = new HashSet<(BoxCollider, BoxCollider)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
@@ -870,7 +871,7 @@ namespace UnityEngine
                     BoxCollider a = all[i], b = all[j];
                     if (a.gameObject != b.gameObject && (a.GetComponent<Rigidbody>() != null || b.GetComponent<Rigidbody>() != null)
                         && (touching.Contains((a, b)) || Physics.Overlap(a, b)))
-                        now.Add(Key(a, b));
+                        now.Add((a, b));
                 }
             foreach (var (a, b) in now)
             {
