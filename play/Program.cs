@@ -11,6 +11,8 @@ public static class Program
     public static void Main()
     {
         Game.Start("playerprefs.txt");
+        // The engine seeds afresh at each launch; tests keep Game.Start's fixed seed.
+        UnityEngine.Random.InitState((int)DateTime.UtcNow.Ticks);
         string line;
         while (!Engine.ended && (line = Console.ReadLine()) != null) Game.Run(line);
         if (!Engine.ended) Engine.Quit();

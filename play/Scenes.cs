@@ -63,6 +63,8 @@ public static class Scenes
         a.musicAndSfxSlider = true;
         a.musicSlider = Make("musicslider", zero, a.gameObject).AddComponent<Slider>();
         a.sfxSlider = Make("sfxslider", zero, a.gameObject).AddComponent<Slider>();
+        a.musicSlider.onValueChanged += _ => a.setMusicvolume();
+        a.sfxSlider.onValueChanged += _ => a.setSfxvolume();
         return a;
     }
 
@@ -198,9 +200,12 @@ public static class Scenes
         Loader(1, false);
         var tutorial = Make("tutorial", zero, active: false);
         var chapter = Make("chapter1", zero, active: false);
-        placer.levels = new[] { tutorial, chapter };
-        placer.camera1Positions = new[] { Make("cam1tut", V(0, 50, 0)).transform, Make("cam1ch", V(100, 50, 0)).transform };
-        placer.camera3position = new[] { Make("cam3tut", V(20, 50, 0)).transform, Make("cam3ch", V(100, 50, -4)).transform };
+        // Entry 0 is the tutorial; entries 1 to 10 (levels 0 to 9) are chapter I, as the other
+        // chapters' layouts are scene content.
+        T[] Levels<T>(T tutorialEntry, T chapterEntry) => new[] { tutorialEntry }.Concat(Enumerable.Repeat(chapterEntry, 10)).ToArray();
+        placer.levels = Levels(tutorial, chapter);
+        placer.camera1Positions = Levels(Make("cam1tut", V(0, 50, 0)).transform, Make("cam1ch", V(100, 50, 0)).transform);
+        placer.camera3position = Levels(Make("cam3tut", V(20, 50, 0)).transform, Make("cam3ch", V(100, 50, -4)).transform);
         Tutorial(tutorial, image.gameObject, chapter);
         Chapter(chapter);
     }
@@ -211,15 +216,18 @@ public static class Scenes
         Player("tplayer", zero, t, Make("tmarker", zero, t));
         for (int i = 1; i <= 5; i++) Node("tnode" + i, V(8 * i, 0, 0), t);
         var message = new GameObject[4];
+        var hint = new GameObject[4];
         var hand = new GameObject[4];
+        // Each hand sits under its hint, so it hides with the hint's trigger.
         for (int i = 1; i <= 3; i++)
         {
             message[i] = Make("msg" + i, zero, t, false);
-            hand[i] = Make("hand" + i, zero, t, false);
+            hint[i] = Trigger("hint" + i, V(8 * i, 0, 0), t);
+            hand[i] = Make("hand" + i, zero, hint[i], false);
         }
         for (int i = 1; i <= 3; i++)
         {
-            var h = Trigger("hint" + i, V(8 * i, 0, 0), t).AddComponent<tutorial>();
+            var h = hint[i].AddComponent<tutorial>();
             h.first = i == 1;
             h.weight = i == 2;
             h.text = i == 3;
@@ -251,6 +259,11 @@ public static class Scenes
         fade.eObject = image;
         fade.current = t;
         fade.next = next;
+        // Brings chapter I into view when it shows.
+        var view = fade.gameObject.AddComponent<cameraPosition>();
+        view.newPosition = V(100, 50, -4);
+        view.delay = 3.4f;
+        view.time = 1;
     }
 
     // Spur k of chapter I leaves the centre (100, 0, 0) at k·22.5°.

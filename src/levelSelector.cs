@@ -67,7 +67,6 @@ public class levelSelector : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (panel1.activeInHierarchy || panel2.activeInHierarchy || panel3.activeInHierarchy) return;
         if (Input.GetKeyUp(KeyCode.R) && canrotate && !levelselected && rot)
         {   
             rot = false;

@@ -28,12 +28,16 @@ namespace Pathfinding
         public Vector3 destination = new Vector3(float.NaN, 0, 0);
         Vector3 goal = new Vector3(float.NaN, 0, 0);
 
-        // A new destination is taken only while searching; the agent walks only while it can move.
+        // A new destination is taken only while searching; the agent walks only while it can move,
+        // turning about the vertical axis to face the way it walks.
         void Update()
         {
             if (canSearch) goal = destination;
-            if (canMove && !float.IsNaN(goal.x))
-                transform.position = Vector3.MoveTowards(transform.position, goal, maxSpeed * Time.deltaTime);
+            if (!canMove || float.IsNaN(goal.x)) return;
+            Vector3 way = goal - transform.position;
+            way.y = 0;
+            if (way != Vector3.zero) transform.rotation = Quaternion.LookRotation(way);
+            transform.position = Vector3.MoveTowards(transform.position, goal, maxSpeed * Time.deltaTime);
         }
 
         public override string ToString() => base.ToString() + (canMove ? "" : " stopped") + (canSearch ? "" : " not searching");

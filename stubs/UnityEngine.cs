@@ -365,7 +365,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray()) received |= Engine.Send(b, methodName);
             if (!received) Console.WriteLine("SendMessage " + methodName + " has no receiver!");
         }
-        public override string ToString() => name + (activeSelf ? " active" : " inactive") + " position " + transform.position +
+        public override string ToString() => name + (activeInHierarchy ? " active" : activeSelf ? " hidden by its parent" : " inactive") + " position " + transform.position +
             " rotation " + transform.eulerAngles + string.Concat(components.Skip(1).Select(c => Environment.NewLine + "  " + c));
     }
 
@@ -859,7 +859,15 @@ namespace UnityEngine
                         touching.Add(Key(a, b));
                 if (touching.Any(p => p.Item1.gameObject == body.gameObject || p.Item2.gameObject == body.gameObject))
                 {
-                    body.transform.position = before;
+                    // It comes to rest against what it hit, at the nearest free point on its way,
+                    // so the next frame's step touches again and the contact stays.
+                    Vector3 free = before, blocked = body.transform.position;
+                    for (int i = 0; i < 10; i++)
+                    {
+                        body.transform.position = (free + blocked) / 2;
+                        if (Blocked(body, all)) blocked = body.transform.position; else free = body.transform.position;
+                    }
+                    body.transform.position = free;
                     body.velocity = Vector3.zero;
                 }
             }
@@ -893,6 +901,9 @@ namespace UnityEngine
             pairs = now;
         }
 
+        static bool Blocked(Rigidbody body, List<BoxCollider> all) => all.Any(a => a.gameObject == body.gameObject && !a.isTrigger
+            && all.Any(c => c.gameObject != body.gameObject && !c.isTrigger && Physics.Overlap(a, c)));
+
         static (BoxCollider, BoxCollider) Key(BoxCollider a, BoxCollider b) => objects.IndexOf(a.gameObject) <= objects.IndexOf(b.gameObject) ? (a, b) : (b, a);
         static bool Dynamic(Collider c) => c.GetComponent<Rigidbody>() is Rigidbody r && !r.isKinematic;
 
@@ -902,13 +913,14 @@ namespace UnityEngine
             if (a.Live && b.Live) Message(b.gameObject, message, a);
         }
 
-        // The collider under the mouse at the press gets OnMouseDrag while held, OnMouseUp at release.
+        // The collider under the mouse at the press gets OnMouseDrag on each later frame while held,
+        // OnMouseUp at release.
         static void Mouse()
         {
             Camera cam = Camera.main;
             if (Input.GetMouseButtonDown(0))
                 mouseTarget = cam != null && Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out RaycastHit hit, Mathf.Infinity, ~0) ? hit.collider : null;
-            if (mouseTarget == null || mouseTarget.destroyed) return;
+            if (mouseTarget == null || mouseTarget.destroyed || Input.GetMouseButtonDown(0)) return;
             if (Input.GetMouseButton(0)) Message(mouseTarget.gameObject, "OnMouseDrag", null);
             else if (Input.GetMouseButtonUp(0))
             {
@@ -942,7 +954,19 @@ namespace UnityEngine.UI
 
     public class Slider : Behaviour
     {
-        public float value;
+        float current;
+        // What the Inspector wires to the slider; a new value fires it.
+        public Action<float> onValueChanged = delegate { };
+        public float value
+        {
+            get => current;
+            set
+            {
+                if (current == value) return;
+                current = value;
+                onValueChanged(value);
+            }
+        }
         public override string ToString() => base.ToString() + " value " + Vector3.F(value);
     }
 }

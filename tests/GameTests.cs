@@ -20,10 +20,12 @@ public class GameTests : Play
         Assert.Equal(0, Get<Image>("image").color.a);
         Run("wait 2");
         Assert.Equal(new Vector3(20, 50, 0), At("camera"));
-        Load(2, ("tut", 1), ("level", 0));
+        Load(2, ("tut", 1), ("level", 1));
         Assert.True(Find("chapter1").activeSelf);
         Assert.False(Find("tutorial").activeSelf);
         Assert.Equal(new Vector3(100, 50, 0), At("camera"));
+        Run("wait 3.1");
+        Assert.Equal(new Vector3(100, 50, -4), At("camera"));
     }
 
     [Fact]
@@ -44,12 +46,15 @@ public class GameTests : Play
     public void CheckpointRevivesOnceThenTheNextDeathFails()
     {
         Load(2, ("tut", 1));
-        Run("wait 3", "tap nodetrap", "wait 2.2");
+        Run("wait 3", "tap nodelift", "wait 7", "tap nodesave", "wait 3.5");
+        float yaw = Find("player").transform.eulerAngles.y;
+        Assert.InRange(yaw % 180, 1, 179);
+        Assert.Equal(yaw, PlayerPrefs.GetFloat("pry"), 2);
         Assert.Equal("yes", PlayerPrefs.GetString("saved"));
         Assert.Equal(-4, PlayerPrefs.GetFloat("cz"));
         Vector3 saved = new Vector3(PlayerPrefs.GetFloat("px"), 0, PlayerPrefs.GetFloat("pz"));
         Assert.Equal(0.7f, Get<Image>("toast").color.a, 2);
-        string log = Run("wait 2");
+        string log = Run("tap nodetrap", "wait 2");
         Assert.Contains("sfx gameover", log);
         Assert.Equal("no", PlayerPrefs.GetString("saved"));
         Assert.False(Get<AIPath>("player").enabled);
@@ -60,6 +65,7 @@ public class GameTests : Play
         Assert.True(Find("video").activeSelf);
         Assert.Contains("graph scanned", Run("send camera revive", "wait 0.6"));
         Assert.Equal(saved, At("player"));
+        Assert.Equal(yaw, Find("player").transform.eulerAngles.y, 2);
         Assert.Equal(new Vector3(100, 50, -4), At("camera"));
         Assert.False(Find("continue").activeSelf);
         log = Run("tap nodetrap", "wait 3");
@@ -102,9 +108,10 @@ public class GameTests : Play
     {
         Load(2);
         Run("wait 4.1");
-        Assert.True(Find("msg1").activeSelf && Find("hand1").activeSelf);
+        Assert.True(Find("msg1").activeSelf && Find("hand1").activeInHierarchy);
         Run("tap tnode1", "wait 2");
-        Assert.False(Find("msg1").activeSelf);
+        Assert.False(Find("msg1").activeSelf || Find("hand1").activeInHierarchy);
+        Assert.True(Find("hand2").activeInHierarchy);
         Assert.True(Find("msg2").activeSelf);
         Run("tap tnode2", "wait 2");
         Assert.False(Find("msg2").activeSelf || Find("hand2").activeSelf);
@@ -112,7 +119,7 @@ public class GameTests : Play
         Assert.True(Find("msg3").activeSelf);
         Run("tap tnode3", "wait 3.6");
         Assert.False(Find("msg3").activeSelf || Find("hint3").activeSelf);
-        Run("tap tnode4", "wait 3");
+        Run("tap thandle", "tap tnode4", "wait 3");
         Assert.True(Find("demo").activeSelf);
         Assert.Equal(new Vector3(32, 1, 6), At("tknob"));
         Run("drag thandle 10");

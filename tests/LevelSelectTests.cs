@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -42,8 +43,10 @@ public class LevelSelectTests : Play
         Assert.Equal(0, Yaw("wheel"), 1);
         Run("key R", "key R", "wait 1.5");
         Assert.Equal(36, Yaw("wheel"), 1);
-        Run("open offer", "key L", "swipe left", "wait 1.5");
+        Run("open offer", "swipe left", "wait 1.5");
         Assert.Equal(36, Yaw("wheel"), 1);
+        Run("key L", "wait 1.5");
+        Assert.Equal(0, Yaw("wheel"), 1);
     }
 
     [Fact]
@@ -151,5 +154,19 @@ public class LevelSelectTests : Play
         Assert.InRange(offers, 4, 16);
         Load(1);
         Assert.False(Find("offer").activeSelf);
+        // Each launch of the program draws afresh.
+        string cwd = Directory.GetCurrentDirectory(), dir = Directory.CreateTempSubdirectory().FullName;
+        Directory.SetCurrentDirectory(dir);
+        var shown = new HashSet<bool>();
+        for (int i = 0; i < 40; i++)
+        {
+            File.WriteAllLines("playerprefs.txt", new[] { "int\tstory\t1", "int\trate\t1", "int\tlastlevel\t1" });
+            System.Console.SetIn(new StringReader("send loader LoadLevel\nwait 0.5"));
+            Program.Main();
+            shown.Add(Find("offer").activeSelf);
+        }
+        Directory.SetCurrentDirectory(cwd);
+        Directory.Delete(dir, true);
+        Assert.Equal(2, shown.Count);
     }
 }

@@ -155,6 +155,7 @@ public class MechanicsTests : Play
         Assert.True(Find("tutorial").activeSelf);
         Run("wait 2");
         Assert.False(Find("tutorial").activeSelf);
+        Assert.Equal(new Vector3(100, 50, -4), At("camera"));
         Assert.InRange(Get<Image>("image").color.a, 0.1f, 0.9f);
     }
 

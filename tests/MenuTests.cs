@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -41,7 +42,7 @@ public class MenuTests : Play
         Game.Start(file);
         Assert.Contains("sfx click", Run("send audio mutemusic"));
         Assert.Equal("music-off", Get<Image>("musicbutton").sprite.name);
-        Run("set sfxslider 0.5", "send audio setSfxvolume");
+        Run("set sfxslider 0.5");
         Assert.Contains("sfx click volume 0.15", Run("send loader clickSound"));
         Assert.Equal("", Run("send audio mutesfx"));
         Game.Start(file);
@@ -51,7 +52,7 @@ public class MenuTests : Play
         Assert.True(SoundManager.IsMusicMuted());
         Run("open settings");
         Assert.Equal("sfx-off", Get<Image>("sfxsetting").sprite.name);
-        Assert.Contains("sfx click", Run("send audio mutesfx"));
+        Assert.Contains("sfx click volume 0.5", Run("send audio mutesfx"));
         File.Delete(file);
     }
 
@@ -74,8 +75,8 @@ public class MenuTests : Play
         Assert.DoesNotContain("small wing", Run("wait 1.2"));
         string log = Run("send dragon death", "wait 2");
         Assert.True(Get<Animator>("dragon").GetBool("Death"));
-        Assert.Contains("sfx dragon fall volume 1", log);
-        Assert.InRange(Find("dragon").transform.position.y, 0.9f, 1.2f);
+        Assert.Single(Regex.Matches(log, "sfx dragon fall volume 1"));
+        Assert.Equal(1, Find("dragon").transform.position.y, 2);
         Run("send enemy attack");
         Assert.Equal("fly breath fire", Get<Animation>("enemy").playing);
         Run("wait 1.5");
