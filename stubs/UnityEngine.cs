@@ -854,9 +854,7 @@ namespace UnityEngine
                 if (body.useGravity) body.velocity.y -= 9.81f * Time.deltaTime;
                 Vector3 before = body.transform.position;
                 body.transform.position = before + body.velocity * Time.deltaTime;
-                foreach (BoxCollider a in all.Where(c => c.gameObject == body.gameObject && !c.isTrigger))
-                    foreach (BoxCollider b in all.Where(c => c.gameObject != body.gameObject && !c.isTrigger && Physics.Overlap(a, c)))
-                        touching.Add(Key(a, b));
+                touching.UnionWith(Hits(body, all));
                 if (touching.Any(p => p.Item1.gameObject == body.gameObject || p.Item2.gameObject == body.gameObject))
                 {
                     // It comes to rest against what it hit, at the nearest free point on its way,
@@ -865,7 +863,7 @@ namespace UnityEngine
                     for (int i = 0; i < 10; i++)
                     {
                         body.transform.position = (free + blocked) / 2;
-                        if (Blocked(body, all)) blocked = body.transform.position; else free = body.transform.position;
+                        if (Hits(body, all).Any()) blocked = body.transform.position; else free = body.transform.position;
                     }
                     body.transform.position = free;
                     body.velocity = Vector3.zero;
@@ -901,8 +899,11 @@ namespace UnityEngine
             pairs = now;
         }
 
-        static bool Blocked(Rigidbody body, List<BoxCollider> all) => all.Any(a => a.gameObject == body.gameObject && !a.isTrigger
-            && all.Any(c => c.gameObject != body.gameObject && !c.isTrigger && Physics.Overlap(a, c)));
+        // The pairs of the body's solid colliders with the other solid colliders they overlap.
+        static IEnumerable<(BoxCollider, BoxCollider)> Hits(Rigidbody body, List<BoxCollider> all) =>
+            from a in all where a.gameObject == body.gameObject && !a.isTrigger
+            from b in all where b.gameObject != body.gameObject && !b.isTrigger && Physics.Overlap(a, b)
+            select Key(a, b);
 
         static (BoxCollider, BoxCollider) Key(BoxCollider a, BoxCollider b) => objects.IndexOf(a.gameObject) <= objects.IndexOf(b.gameObject) ? (a, b) : (b, a);
         static bool Dynamic(Collider c) => c.GetComponent<Rigidbody>() is Rigidbody r && !r.isKinematic;
