@@ -29,6 +29,8 @@ public class cameraPosition : MonoBehaviour
                 // Turning off the collider makes the dragon version fire only once.
                 transform.GetComponent<BoxCollider>().enabled = false;
             }
+            if (oneTime)
+                transform.GetComponent<BoxCollider>().enabled = false;
             StartCoroutine(moveCamera());
         }
    

@@ -20,16 +20,19 @@ public class levelSelector : MonoBehaviour
 
     /// <summary>
     /// OnSwipe is a static event, so the handler is removed here to keep it from running while this
-    /// object is disabled.
+    /// object is disabled, and added again in OnEnable.
     /// </summary>
     void OnDisable()
     {
         SwipeDetector.OnSwipe -= rotate;
     }
+    void OnEnable()
+    {
+        SwipeDetector.OnSwipe += rotate;
+    }
     void Awake()
     {
         gate.Stop(true);
-        SwipeDetector.OnSwipe += rotate;
     }
     /// <summary>
     /// Swipes are ignored while any of the three panels is showing.

@@ -25,12 +25,13 @@ public class lift : MonoBehaviour
     }
     public void reset()
     {
-        // StopCoroutine by string name only stops coroutines started by string; liftmovement is
-        // started with an IEnumerator here.
-        StopCoroutine("liftmovement");
-        // Kills tweens targeting this GameObject before snapping, so a running move cannot
+        // Stops a pending move and its scan, so the scan cannot flip up after the reset; the
+        // player's path search that the scan would have turned back on is turned on here.
+        StopAllCoroutines();
+        FindObjectOfType<AIPath>().canSearch = true;
+        // Kills the tweens on this transform before snapping, so a running move cannot
         // overwrite the reset position.
-        DOTween.Kill(gameObject);
+        DOTween.Kill(transform);
         if (initbool)
             transform.DOLocalMoveY(height, 0, false);
         else

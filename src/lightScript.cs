@@ -22,9 +22,9 @@ public class lightScript : MonoBehaviour
         if (Impact == true)
         {
             
-            // At 60 fps each frame removes 60 × 49 × 0.0001 = 0.294, so intensity 7 reaches zero
-            // in about 24 frames.
-            gameObject.GetComponent<Light>().intensity -= (1 / Time.deltaTime) * Sqr * 0.0001f;
+            // Each second removes 900 × 49 × 0.0001 = 4.41 at any frame rate, as at the game's 30 fps,
+            // so intensity 7 reaches zero in about 1.6 s.
+            gameObject.GetComponent<Light>().intensity -= (Time.deltaTime * 900) * Sqr * 0.0001f;
             if (gameObject.GetComponent<Light>().intensity <= 0)
             {
                 // The whole object is removed once the light is out.

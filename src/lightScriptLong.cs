@@ -22,9 +22,9 @@ public class lightScriptLong : MonoBehaviour
         if (Impact == true)
         {
 
-            // At 60 fps each frame removes 60 × 25 × 0.00005 = 0.075, so intensity 5 reaches zero
-            // in about 67 frames.
-            gameObject.GetComponent<Light>().intensity -= (1 / Time.deltaTime) * Sqr * 0.00005f;
+            // Each second removes 900 × 25 × 0.00005 = 1.125 at any frame rate, as at the game's
+            // 30 fps, so intensity 5 reaches zero in about 4.4 s.
+            gameObject.GetComponent<Light>().intensity -= (Time.deltaTime * 900) * Sqr * 0.00005f;
             if (gameObject.GetComponent<Light>().intensity <= 0)
             {
                 // The whole object is removed once the light is out.

@@ -62,17 +62,17 @@ public class multipleplateform : MonoBehaviour
         eObject[i].transform.DOLocalMoveY(height[i], 2, false);
         if (rotate)
             eObject[i].transform.DORotate(new Vector3(eObject[i].transform.eulerAngles.x, angle, eObject[i].transform.eulerAngles.z), 2, RotateMode.Fast);
-        // Shared field; with staggered delays it holds the last started index, so the sound plays
-        // at that object.
+        // Each scan gets its own index, so with staggered delays the sound still plays at its own
+        // object.
         b = i;
-        StartCoroutine(scan());
+        StartCoroutine(scan(b));
 
     }
     /// <summary>
     /// Total wait is 0.5 s scaled plus 0.4 s and 1.2 s real time, about 2.1 s, letting the 2 s move
     /// finish before the scan.
     /// </summary>
-    IEnumerator scan()
+    IEnumerator scan(int b)
     {
         yield return new WaitForSeconds(.5f);
         yield return new WaitForSecondsRealtime(.4f);

@@ -67,7 +67,7 @@ public class panelHandler : MonoBehaviour
             swipeTutorial.SetActive(false);
             PlayerPrefs.SetInt("level tutorial", 1);
         }
-        if(Input.GetKeyUp(KeyCode.Escape) && !swipeTutorial.activeInHierarchy)
+        else if(Input.GetKeyUp(KeyCode.Escape) && !swipeTutorial.activeInHierarchy)
         {
             audiomanager.ad.clickSound();
             exit = true;

@@ -21,13 +21,14 @@ public class shuriken : MonoBehaviour                                 // this is
     private bool first;
     private void OnEnable()
     {
+        // Clones with this name skip the random start delay; set here, as rotate reads it before
+        // Start runs.
+        if (transform.name.StartsWith("pCylinder13(Clone)"))
+            first = true;
         StartCoroutine(rotate());
     }
     private void Start()
     {
-        // Clones with this name skip the random start delay.
-        if (transform.name.StartsWith("pCylinder13(Clone)"))
-            first = true;
         // Only the first of x, y, z that is set defines the spin axis; with none set axis stays
         // zero and no rotation happens.
         if (x) axis = new Vector3(1, 0, 0);

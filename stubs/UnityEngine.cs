@@ -467,6 +467,7 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) => Engine.Stop(r => r.body == routine);
         // Stops only coroutines started by that name, and none is: StartCoroutine here takes no name.
         public void StopCoroutine(string methodName) { }
+        public void StopAllCoroutines() => Engine.Stop(r => r.owner == this);
     }
 
     public class Collider : Component

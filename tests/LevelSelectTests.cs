@@ -25,6 +25,8 @@ public class LevelSelectTests : Play
         Assert.Equal(324, Yaw("lgear"), 1);
         Run("swipe left", "wait 1.5");
         Assert.Equal(288, Yaw("wheel"), 1);
+        Run("close wheel", "open wheel", "swipe right", "wait 1.5");
+        Assert.Equal(324, Yaw("wheel"), 1);
     }
 
     [Fact]

@@ -65,6 +65,14 @@ public class MechanicsTests : Play
         Run("wait 2.5", "send camera revive", "wait 0.1");
         Assert.Equal(0, At("lift").y, 2);
         Assert.False(Get<lift>("lift").up);
+        // A revive while the lift is still rising.
+        Load(2, ("tut", 1));
+        Run("tap nodelift", "wait 4.5");
+        Assert.InRange(At("lift").y, 0.1f, 0.9f);
+        Run("send camera revive", "wait 2.5");
+        Assert.Equal(0, At("lift").y, 2);
+        Assert.False(Get<lift>("lift").up);
+        Assert.True(Get<AIPath>("player").canSearch);
     }
 
     [Fact]
@@ -224,6 +232,14 @@ public class MechanicsTests : Play
         Assert.InRange(Get<Light>("light2").intensity, 0.1f, 4);
         Run("wait 3");
         Assert.Null(Find("light2"));
+        // Half the frame time: the lights fade in the same game time.
+        Load(2, ("tut", 1));
+        Time.timeScale = 0.5f;
+        Run("wait 3");
+        Assert.NotNull(Find("light1"));
+        Run("wait 0.4");
+        Assert.Null(Find("light1"));
+        Assert.InRange(Get<Light>("light2").intensity, 3, 3.2f);
     }
 
     class Tolerance : System.Collections.Generic.IEqualityComparer<Vector3>
