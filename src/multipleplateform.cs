@@ -18,7 +18,6 @@ public class multipleplateform : MonoBehaviour
     public float[] height;
     public float[] timeintervel;
     private bool first;
-    private int b;
     public bool rotate;
     public bool useHand;
     IEnumerator delayanim()
@@ -64,8 +63,7 @@ public class multipleplateform : MonoBehaviour
             eObject[i].transform.DORotate(new Vector3(eObject[i].transform.eulerAngles.x, angle, eObject[i].transform.eulerAngles.z), 2, RotateMode.Fast);
         // Each scan gets its own index, so with staggered delays the sound still plays at its own
         // object.
-        b = i;
-        StartCoroutine(scan(b));
+        StartCoroutine(scan(i));
 
     }
     /// <summary>
