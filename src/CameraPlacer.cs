@@ -84,12 +84,9 @@ public class cameraplacer : MonoBehaviour
         player.GetComponent<PlayerController>().resetTarget();
         // Position, rotation and camera come from the px..pz, prx..prz and cx..cz keys. A key
         // never saved reads as 0.
-        Vector3 position = new Vector3(PlayerPrefs.GetFloat("px"), PlayerPrefs.GetFloat("py"), PlayerPrefs.GetFloat("pz"));
-        player.transform.position = position;
-        position = new Vector3(PlayerPrefs.GetFloat("prx"), PlayerPrefs.GetFloat("pry"), PlayerPrefs.GetFloat("prz"));
-        player.transform.eulerAngles = position;
-        position = new Vector3(PlayerPrefs.GetFloat("cx"), PlayerPrefs.GetFloat("cy"), PlayerPrefs.GetFloat("cz"));
-        transform.position = position;
+        player.transform.position = new Vector3(PlayerPrefs.GetFloat("px"), PlayerPrefs.GetFloat("py"), PlayerPrefs.GetFloat("pz"));
+        player.transform.eulerAngles = new Vector3(PlayerPrefs.GetFloat("prx"), PlayerPrefs.GetFloat("pry"), PlayerPrefs.GetFloat("prz"));
+        transform.position = new Vector3(PlayerPrefs.GetFloat("cx"), PlayerPrefs.GetFloat("cy"), PlayerPrefs.GetFloat("cz"));
 
         lift[] lifts = FindObjectsOfType<lift>();
         foreach (lift ppp in lifts)

@@ -97,10 +97,9 @@ public class PlayerController : MonoBehaviour
                         transform.GetComponent<Pathfinding.AIPath>().enabled = true;
                     }
                     audiomanager.ad.clickSound();
-                    GameObject toMove = hit.transform.gameObject;
                     // Toggling the particle off and on restarts its effect at the new node.
                     particle.SetActive(false);
-                    particle.transform.position = toMove.transform.TransformPoint(Vector3.zero);
+                    particle.transform.position = hit.transform.TransformPoint(Vector3.zero);
                     particle.SetActive(true);
                     target.targetASTAR = hit.transform;
                 }
@@ -109,11 +108,6 @@ public class PlayerController : MonoBehaviour
                
 
             }
-        }
-        
-        if (target.targetASTAR != null)
-        {    
-            var distance = Vector3.Distance(transform.position, target.targetASTAR.position);
         }
             
 

@@ -14,6 +14,6 @@ public class floatingDiamond : MonoBehaviour {
     void Update() {
         // Bobs ±floatStrength around the start height, one cycle about every 6.28 s, with all
         // diamonds in step.
-        this.transform.position = new Vector3(this.transform.position.x, originalY + ((float)Mathf.Sin(Time.time) * floatStrength), this.transform.position.z);
+        this.transform.position = new Vector3(this.transform.position.x, originalY + (Mathf.Sin(Time.time) * floatStrength), this.transform.position.z);
     }
 }

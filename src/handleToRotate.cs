@@ -307,7 +307,6 @@ public class handleToRotate : MonoBehaviour
             if (rotating && angle == 0.0f)
             {
                 rotating = false;
-                var t = transform.position;
             }
         }
 

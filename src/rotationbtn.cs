@@ -269,8 +269,6 @@ public class handleToRotatey : MonoBehaviour
             if (rotating && angle == 0)
             {
                 rotating = false;
-                Vector3 c = transform.position;
-               
             }
         }
 

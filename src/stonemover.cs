@@ -29,7 +29,7 @@ public class stonemover : MonoBehaviour
 
         // Exact zero distance is reached because MoveTowards lands on the target when step covers
         // the remainder.
-        if (Vector3.Distance(new Vector3(transform.position.x, transform.position.y, transform.position.z), new Vector3(target[i].position.x, transform.position.y, target[i].position.z)) == 0 && canMove)
+        if (Vector3.Distance(transform.position, new Vector3(target[i].position.x, transform.position.y, target[i].position.z)) == 0 && canMove)
         {
             // player is set on trigger, which happens before canMove can become true.
             player.ResumeRun();
