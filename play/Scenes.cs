@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    static readonly Vector3 zero = Vector3.zero, up = new Vector3(0, 1, 0);
+    static readonly Vector3 zero = Vector3.zero, up = Vector3.up;
 
     static Vector3 V(float x, float y, float z) => new Vector3(x, y, z);
 

@@ -19,7 +19,7 @@ public class killingprops : MonoBehaviour
     GameObject temp;
     private void Start()
     {
-            temp = GameObject.Instantiate(prop, Vector3.zero, Quaternion.AngleAxis(-90, new Vector3(0, 1, 0)));
+            temp = GameObject.Instantiate(prop, Vector3.zero, Quaternion.AngleAxis(-90, Vector3.up));
             temp.transform.position = reference.position;
             temp.transform.rotation = reference.rotation;
             temp.SetActive(false);

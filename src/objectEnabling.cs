@@ -169,11 +169,11 @@ public class objectEnabling : MonoBehaviour
         eObject.transform.GetComponent<Image>().DOFade(1, 1);
         // Holds 3 s real time after starting the 1 s fade, so the screen is fully black when next
         // is shown.
-        yield return new WaitForSecondsRealtime(1+1);
+        yield return new WaitForSecondsRealtime(2);
         yield return new WaitForSecondsRealtime(1);
         next.SetActive(true);
         eObject.transform.GetComponent<Image>().DOFade(0, 1);
-        yield return new WaitForSecondsRealtime(1 + 1);
+        yield return new WaitForSecondsRealtime(2);
         // Disables the current section only after the fade-in completes, 2 s later.
         current.SetActive(false);
     }

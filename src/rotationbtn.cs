@@ -224,7 +224,7 @@ public class handleToRotatey : MonoBehaviour
                 
         }
         transform.DOLocalRotate(new Vector3(0, -36, 0), 1, RotateMode.LocalAxisAdd);
-        audiomanager.ad.gearSound(new Vector3(0,0,0));
+        audiomanager.ad.gearSound(Vector3.zero);
         // Dragging stays blocked until the one-second intro turn finishes.
         yield return new WaitForSeconds(1f);
         canRotate = true;

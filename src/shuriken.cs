@@ -31,9 +31,9 @@ public class shuriken : MonoBehaviour                                 // this is
     {
         // Only the first of x, y, z that is set defines the spin axis; with none set axis stays
         // zero and no rotation happens.
-        if (x) axis = new Vector3(1, 0, 0);
-        else if (y) axis = new Vector3(0, 1, 0);
-        else if (z) axis = new Vector3(0, 0, 1);
+        if (x) axis = Vector3.right;
+        else if (y) axis = Vector3.up;
+        else if (z) axis = Vector3.forward;
         if (movement)
             StartCoroutine(updown());
     }

@@ -57,11 +57,11 @@ public class swooshsound : MonoBehaviour {
     }
     public void smallDragonFly()
     {
-        playSfx("small wing", pos: new Vector3(), vol: 1.0f);
+        playSfx("small wing", pos: Vector3.zero, vol: 1.0f);
     }
     public void dragonFall()
     {
-        playSfx("dragon fall",pos: new Vector3(), vol: 1.0f);
+        playSfx("dragon fall",pos: Vector3.zero, vol: 1.0f);
     }
 
     /// <summary>

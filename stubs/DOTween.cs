@@ -86,13 +86,13 @@ namespace DG.Tweening
         }
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) => Move(target, false, endValue, Vector3.one, duration);
-        public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false) => Move(target, false, new Vector3(endValue, 0, 0), new Vector3(1, 0, 0), duration);
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false) => Move(target, false, new Vector3(0, endValue, 0), new Vector3(0, 1, 0), duration);
-        public static Tweener DOMoveZ(this Transform target, float endValue, float duration, bool snapping = false) => Move(target, false, new Vector3(0, 0, endValue), new Vector3(0, 0, 1), duration);
+        public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false) => Move(target, false, new Vector3(endValue, 0, 0), Vector3.right, duration);
+        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false) => Move(target, false, new Vector3(0, endValue, 0), Vector3.up, duration);
+        public static Tweener DOMoveZ(this Transform target, float endValue, float duration, bool snapping = false) => Move(target, false, new Vector3(0, 0, endValue), Vector3.forward, duration);
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) => Move(target, true, endValue, Vector3.one, duration);
-        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false) => Move(target, true, new Vector3(endValue, 0, 0), new Vector3(1, 0, 0), duration);
-        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false) => Move(target, true, new Vector3(0, endValue, 0), new Vector3(0, 1, 0), duration);
-        public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration, bool snapping = false) => Move(target, true, new Vector3(0, 0, endValue), new Vector3(0, 0, 1), duration);
+        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false) => Move(target, true, new Vector3(endValue, 0, 0), Vector3.right, duration);
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false) => Move(target, true, new Vector3(0, endValue, 0), Vector3.up, duration);
+        public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration, bool snapping = false) => Move(target, true, new Vector3(0, 0, endValue), Vector3.forward, duration);
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) => Rotate(target, false, endValue, mode, duration);
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) => Rotate(target, true, endValue, mode, duration);
         public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
