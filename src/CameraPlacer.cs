@@ -89,9 +89,9 @@ public class cameraplacer : MonoBehaviour
         transform.position = new Vector3(PlayerPrefs.GetFloat("cx"), PlayerPrefs.GetFloat("cy"), PlayerPrefs.GetFloat("cz"));
 
         lift[] lifts = FindObjectsOfType<lift>();
-        foreach (lift ppp in lifts)
+        foreach (lift elevator in lifts)
         {
-            ppp.reset();
+            elevator.reset();
         }
         // Both wait 0.5 s, so the path graph is rescanned only after the player and lifts have
         // moved.

@@ -17,7 +17,7 @@ public class PlayerController : MonoBehaviour
 
     public GameObject particle;
 
-    private levelSelector l;
+    private levelSelector selector;
     public bool canPlay = true;
     private Vector3 fp;
     
@@ -32,7 +32,7 @@ public class PlayerController : MonoBehaviour
     {
         anim = transform.GetChild(0).GetComponent<Animator>();
         if(levelSelect == true)
-             l = FindObjectOfType<levelSelector>();
+             selector = FindObjectOfType<levelSelector>();
         image = GameObject.FindGameObjectWithTag("image");
         target = transform.GetComponent<AIDestinationSetter>();
 
@@ -116,7 +116,7 @@ public class PlayerController : MonoBehaviour
 
     public void levelselect()
     {
-        if(l.canrotate == true)
+        if(selector.canrotate == true)
         {
             FindObjectOfType<levelSelector>().levelselected = true;
             audiomanager.ad.clickSound();

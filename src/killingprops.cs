@@ -16,13 +16,13 @@ public class killingprops : MonoBehaviour
     public bool fast;
     public bool firstTime;
     bool enable; 
-    GameObject temp;
+    GameObject copy;
     private void Start()
     {
-            temp = GameObject.Instantiate(prop, Vector3.zero, Quaternion.AngleAxis(-90, Vector3.up));
-            temp.transform.position = reference.position;
-            temp.transform.rotation = reference.rotation;
-            temp.SetActive(false);
+            copy = GameObject.Instantiate(prop, Vector3.zero, Quaternion.AngleAxis(-90, Vector3.up));
+            copy.transform.position = reference.position;
+            copy.transform.rotation = reference.rotation;
+            copy.SetActive(false);
       
         StartCoroutine(spawner());
     }
@@ -45,24 +45,24 @@ public class killingprops : MonoBehaviour
             }
                 yield return new WaitForSecondsRealtime(1);
         // Put the copy back at the start, since the last tween moved it.
-        temp.transform.position = reference.position;
-            temp.SetActive(true);
+        copy.transform.position = reference.position;
+            copy.SetActive(true);
         audiomanager.ad.shootingArrowSound(transform.position);
         // Only the first axis set is used, checked in the order y, x, z.
         if (y)
         {
-            temp.transform.DOLocalMoveY(distance, 1);
+            copy.transform.DOLocalMoveY(distance, 1);
         }
         else if (x)
         {
-            temp.transform.DOLocalMoveX(distance, 1);
+            copy.transform.DOLocalMoveX(distance, 1);
         }
         else if (z)
         {
-            temp.transform.DOLocalMoveZ(distance, 1);
+            copy.transform.DOLocalMoveZ(distance, 1);
         }
             yield return new WaitForSecondsRealtime(1);
-            temp.SetActive(false);
+            copy.SetActive(false);
         if(!fast)
         yield return new WaitForSecondsRealtime(1);
         else
@@ -74,7 +74,7 @@ public class killingprops : MonoBehaviour
     private void OnDisable()
     {
         // Disabling destroys both the copy and this object, so the trap cannot be re-enabled.
-        Destroy(temp);
+        Destroy(copy);
         Destroy(gameObject);
     }
 }

@@ -11,7 +11,7 @@ public class levelSelector : MonoBehaviour
     /// Blocks a new turn until rotatewithdelay has finished. Input sets it false before starting
     /// the coroutine, so repeated swipes or key presses cannot stack rotations.
     /// </summary>
-    bool rot = true;
+    bool turnFinished = true;
     public bool canrotate;
     public bool levelselected;
     public GameObject panel1;
@@ -40,14 +40,14 @@ public class levelSelector : MonoBehaviour
     public void rotate(SwipeData data) {
         if (!panel1.activeInHierarchy&& !panel2.activeInHierarchy && !panel3.activeInHierarchy)
         {
-            if (data.Direction == SwipeDirection.Right && canrotate && !levelselected && rot)
+            if (data.Direction == SwipeDirection.Right && canrotate && !levelselected && turnFinished)
             {
-                rot = false;
+                turnFinished = false;
                 StartCoroutine(rotatewithdelay("right"));
             }
-            if (data.Direction == SwipeDirection.Left && canrotate && !levelselected && rot)
+            if (data.Direction == SwipeDirection.Left && canrotate && !levelselected && turnFinished)
             {
-                rot = false;
+                turnFinished = false;
                 StartCoroutine(rotatewithdelay("left"));
             }
         }
@@ -55,7 +55,7 @@ public class levelSelector : MonoBehaviour
     /// <summary>
     /// Turning is locked for the first 2 s after Start.
     /// </summary>
-    IEnumerator rotatecan()
+    IEnumerator unlockRotation()
     {
         yield return new WaitForSeconds(2f);
         gate.Play(true);
@@ -64,20 +64,20 @@ public class levelSelector : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        StartCoroutine(rotatecan());
+        StartCoroutine(unlockRotation());
     }
 
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyUp(KeyCode.R) && canrotate && !levelselected && rot)
+        if (Input.GetKeyUp(KeyCode.R) && canrotate && !levelselected && turnFinished)
         {   
-            rot = false;
+            turnFinished = false;
             StartCoroutine(rotatewithdelay("right"));
         }
-        if (Input.GetKeyUp(KeyCode.L) && canrotate && !levelselected && rot)
+        if (Input.GetKeyUp(KeyCode.L) && canrotate && !levelselected && turnFinished)
         {
-            rot = false;
+            turnFinished = false;
             StartCoroutine(rotatewithdelay("left"));
         }
     }
@@ -131,7 +131,7 @@ public class levelSelector : MonoBehaviour
         yield return new WaitForSeconds(1f);
         gate.Play(true);
         canrotate = true;
-        rot = true;
+        turnFinished = true;
         // Rescans the pathfinding graph after the ring has stopped, so paths match the new layout.
         AstarPath.active.Scan();
     }

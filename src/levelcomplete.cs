@@ -36,7 +36,7 @@ public class levelcomplete : MonoBehaviour
             }
             other.GetComponent<PlayerController>().pressButton();
             audiomanager.ad.winSOund();
-            StartCoroutine(levelcompletea());
+            StartCoroutine(zoomCamera());
             StartCoroutine(openGate());
         }
     }
@@ -55,7 +55,7 @@ public class levelcomplete : MonoBehaviour
     {
         PlayerPrefs.SetInt("lastlevel", 0);
     }
-    IEnumerator levelcompletea()
+    IEnumerator zoomCamera()
     {
 
         yield return new WaitForSeconds(0.4f);

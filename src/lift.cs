@@ -15,13 +15,13 @@ public class lift : MonoBehaviour
     public float time = 5f;
     public bool up;
     public bool entered; /// to track the collision is done before or not    
-    private bool initbool;
+    private bool initialUp;
 
 
     private void Start()
     {
         // Remembers the starting side so reset can restore it.
-        initbool = up;
+        initialUp = up;
     }
     public void reset()
     {
@@ -32,12 +32,12 @@ public class lift : MonoBehaviour
         // Kills the tweens on this transform before snapping, so a running move cannot
         // overwrite the reset position.
         DOTween.Kill(transform);
-        if (initbool)
+        if (initialUp)
             transform.DOLocalMoveY(height, 0, false);
         else
             transform.DOLocalMoveY(basevalue, 0, false);
         // Restores the direction flag so the next trigger moves the same way as at level start.
-        up = initbool;
+        up = initialUp;
     }
     private void OnTriggerExit(Collider other)
     {

@@ -70,11 +70,11 @@ public class multipleplateform : MonoBehaviour
     /// Total wait is 0.5 s scaled plus 0.4 s and 1.2 s real time, about 2.1 s, letting the 2 s move
     /// finish before the scan.
     /// </summary>
-    IEnumerator scan(int b)
+    IEnumerator scan(int i)
     {
         yield return new WaitForSeconds(.5f);
         yield return new WaitForSecondsRealtime(.4f);
-        audiomanager.ad.platformSound(eObject[b].transform.position);
+        audiomanager.ad.platformSound(eObject[i].transform.position);
         yield return new WaitForSecondsRealtime(1.2f);
         AstarPath.active.Scan();
 

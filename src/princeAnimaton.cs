@@ -6,7 +6,7 @@ public class princeAnimaton : MonoBehaviour {
    public Animator anim;
    public bool running;
    public bool prince;
-   bool stop1;
+   bool stopped;
    // Start is called before the first frame update
    void Start () {
       // Replaces any Animator set in the Inspector with the one on this object.
@@ -31,8 +31,8 @@ public class princeAnimaton : MonoBehaviour {
    IEnumerator flyingSound () {
       yield return new WaitForSeconds (0.55f);
       transform.GetComponent<swooshsound> ().smallDragonFly ();
-      // Restarts itself every 0.55 s to replay the wing sound, until stop() sets stop1.
-      if (!stop1) {
+      // Restarts itself every 0.55 s to replay the wing sound, until stop() sets stopped.
+      if (!stopped) {
          StartCoroutine (flyingSound ());
       }
 
@@ -40,7 +40,7 @@ public class princeAnimaton : MonoBehaviour {
 
    public void stop () {
       anim.enabled = false;
-      stop1 = true;
+      stopped = true;
 
    }
 

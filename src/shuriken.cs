@@ -57,14 +57,14 @@ public class shuriken : MonoBehaviour                                 // this is
     /// Start and end are captured from the first position only, so later cycles always return to
     /// the same points.
     /// </summary>
-    bool firs_move = true;
+    bool firstMove = true;
     IEnumerator updown()
     {
         if (!verticle)
         {
-            if (firs_move)
+            if (firstMove)
             {
-                firs_move = false;
+                firstMove = false;
                 // Moves down by basevalue, e.g. y 5 and basevalue 2 gives 3, then back.
                 start_val = transform.position.y;
                 end_val = transform.position.y - basevalue;
@@ -79,9 +79,9 @@ public class shuriken : MonoBehaviour                                 // this is
         {
             if (verticleZ)
             {
-                if (firs_move)
+                if (firstMove)
                 {
-                    firs_move = false;
+                    firstMove = false;
                     start_val = transform.position.z;
                     end_val = transform.position.z - basevalue;
                 }
@@ -93,9 +93,9 @@ public class shuriken : MonoBehaviour                                 // this is
             }
             else if (!verticleZ)
             {
-                if (firs_move)
+                if (firstMove)
                 {
-                    firs_move = false;
+                    firstMove = false;
                     start_val = transform.position.x;
                     end_val = transform.position.x - basevalue;
                 }

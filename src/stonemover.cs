@@ -14,30 +14,30 @@ public class stonemover : MonoBehaviour
     private bool canMove;
     private bool sound;
     private PlayerController player;
-    private int i;                      // to track the target
+    private int targetIndex;                      // to track the target
     private bool anim = true;
     private void Update()
     {
-        // Stops all work once i passes the last target; i never reaches target.Length, since the
-        // last step stays on the final index.
-        if (i == target.Length) return;      // return if all the targets are achieved
-        if (Vector3.Distance(transform.position, target[i].position) > 0 && canMove)
+        // Stops all work once targetIndex passes the last target; it never reaches target.Length,
+        // since the last step stays on the final index.
+        if (targetIndex == target.Length) return;      // return if all the targets are achieved
+        if (Vector3.Distance(transform.position, target[targetIndex].position) > 0 && canMove)
         {
             float step = speed * Time.deltaTime;
-            transform.position = Vector3.MoveTowards(transform.position, new Vector3(target[i].position.x, transform.position.y, target[i].position.z), step);
+            transform.position = Vector3.MoveTowards(transform.position, new Vector3(target[targetIndex].position.x, transform.position.y, target[targetIndex].position.z), step);
         }
 
         // Exact zero distance is reached because MoveTowards lands on the target when step covers
         // the remainder.
-        if (Vector3.Distance(transform.position, new Vector3(target[i].position.x, transform.position.y, target[i].position.z)) == 0 && canMove)
+        if (Vector3.Distance(transform.position, new Vector3(target[targetIndex].position.x, transform.position.y, target[targetIndex].position.z)) == 0 && canMove)
         {
             // player is set on trigger, which happens before canMove can become true.
             player.ResumeRun();
             canMove = false;                     // dont allow to mvoe untile its trigered
             AstarPath.active.Scan();            /// prebake the path before moving the player to the new position
 
-            if (i + 1 < target.Length)
-                i = i + 1;                          /// change the target 
+            if (targetIndex + 1 < target.Length)
+                targetIndex = targetIndex + 1;                          /// change the target 
             else
             {
                 // At the final target later presses play no sound and do not stop the player.
@@ -59,7 +59,7 @@ public class stonemover : MonoBehaviour
             player = other.GetComponent<PlayerController>();
             if (!sound)
                 audiomanager.ad.buttonSound(transform.position);
-            Debug.Log(i);
+            Debug.Log(targetIndex);
             if (anim)
             {
                 player.stopRun();

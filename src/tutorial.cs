@@ -20,10 +20,10 @@ public class tutorial : MonoBehaviour
     {
         // Only the first hint shows itself, after 4 s.
         if (first)
-            StartCoroutine(enabl());
+            StartCoroutine(showFirstHint());
     }
 
-    IEnumerator enabl()
+    IEnumerator showFirstHint()
     {
         yield return new WaitForSeconds(4);
         hand.SetActive(true);
@@ -51,7 +51,7 @@ public class tutorial : MonoBehaviour
                 cmessage.SetActive(false);
                 hand.SetActive(false);
                 // Weight hints wait 3 s before moving on so the weight drop is seen.
-                StartCoroutine(weightme());
+                StartCoroutine(showNextAfterWeight());
             }
         }
        
@@ -62,7 +62,7 @@ public class tutorial : MonoBehaviour
             StartCoroutine(textdisabler());
         }
     }
-    IEnumerator weightme()
+    IEnumerator showNextAfterWeight()
     {
         yield return new WaitForSeconds(3);
         if (next)
