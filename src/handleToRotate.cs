@@ -216,25 +216,25 @@ public class handleToRotate : MonoBehaviour
         point = transform.TransformPoint(Vector3.zero);
         if (levelSelect && handle)
         {
-            StartCoroutine(canrotate());
+            StartCoroutine(turnToSavedLevel());
         }
     }
-    IEnumerator canrotate() {
+    IEnumerator turnToSavedLevel() {
         canRotate = false;
-        int x;
+        int degrees;
         // Each level is 36 degrees of wheel. The saved level is used when level+1 is below alevel,
-        // otherwise alevel. Example: level 2 with alevel 5 gives x = 72.
+        // otherwise alevel. Example: level 2 with alevel 5 gives degrees = 72.
         if (PlayerPrefs.GetInt("level", 0) + 1 >= PlayerPrefs.GetInt("alevel", 0))
         {
-            x = PlayerPrefs.GetInt("alevel", 0) * 36;
+            degrees = PlayerPrefs.GetInt("alevel", 0) * 36;
         }
         else
         {
-            x = PlayerPrefs.GetInt("level", 0) * 36;
+            degrees = PlayerPrefs.GetInt("level", 0) * 36;
         }
-        // Jump instantly by -x+36, then the tween below adds -36 over one second, ending at -x.
-        // For x = 72 it jumps to -36 and ends at -72.
-        transform.DOLocalRotate(new Vector3(0, -x + 36 , 0), 0, RotateMode.LocalAxisAdd);
+        // Jump instantly by -degrees+36, then the tween below adds -36 over one second, ending at
+        // -degrees. For degrees = 72 it jumps to -36 and ends at -72.
+        transform.DOLocalRotate(new Vector3(0, -degrees + 36 , 0), 0, RotateMode.LocalAxisAdd);
         for (int i = 0; i < gears.Length; i++)
         {
             // Even-indexed gears turn one way and odd-indexed gears the other.

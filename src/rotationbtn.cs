@@ -197,18 +197,18 @@ public class handleToRotatey : MonoBehaviour
         point = transform.TransformPoint(Vector3.zero) ;
         if (levelSelect == true && handle == true)
         {
-            StartCoroutine(canrotate());
+            StartCoroutine(turnToSavedLevel());
 
         }
 
     }
-    IEnumerator canrotate()
+    IEnumerator turnToSavedLevel()
     {
         canRotate = false;
         // Each level is 36 degrees of wheel turn. For level 3 the wheel jumps to -72 and then
         // animates to -108.
-        int j = PlayerPrefs.GetInt("level" , 0) * 36; 
-        transform.DOLocalRotate(new Vector3(0, -j + 36, 0), 0, RotateMode.LocalAxisAdd);
+        int degrees = PlayerPrefs.GetInt("level" , 0) * 36; 
+        transform.DOLocalRotate(new Vector3(0, -degrees + 36, 0), 0, RotateMode.LocalAxisAdd);
         for (int i = 0; i < gears.Length; i++)
         {
             
@@ -255,12 +255,12 @@ public class handleToRotatey : MonoBehaviour
         } else {
             // Snap target is the nearest multiple of 90, or of 36 on level select. For an angle of
             // 50 that gives 90 or 36.
-            float x = Mathf.Floor((m_Angle + 45) / 90) * 90;
+            float target = Mathf.Floor((m_Angle + 45) / 90) * 90;
             if (levelSelect == true)
             {
-                x = Mathf.Floor((m_Angle + 18) / 36) * 36;
+                target = Mathf.Floor((m_Angle + 18) / 36) * 36;
             }
-            angle = x - m_Angle;
+            angle = target - m_Angle;
             // Gaps over one degree close by an eighth per frame, so a gap of 40 moves 5 first;
             // smaller gaps are applied whole so the angle lands exactly.
             if (Mathf.Abs(angle) > 1)

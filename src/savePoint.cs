@@ -33,10 +33,10 @@ public class savePoint : MonoBehaviour {
             PlayerPrefs.SetString ("sp", gameObject.name);
 
             // Rotation is stored as Euler angles in degrees, each from 0 to 360.
-            position = other.transform.rotation.eulerAngles;
-            PlayerPrefs.SetFloat ("prx", position.x);
-            PlayerPrefs.SetFloat ("pry", position.y);
-            PlayerPrefs.SetFloat ("prz", position.z);
+            Vector3 rotation = other.transform.rotation.eulerAngles;
+            PlayerPrefs.SetFloat ("prx", rotation.x);
+            PlayerPrefs.SetFloat ("pry", rotation.y);
+            PlayerPrefs.SetFloat ("prz", rotation.z);
             StartCoroutine (toastMessage ());
          }
       }
